@@ -1,9 +1,11 @@
 namespace FollowerSkin.Tests
 {
+    using System.Linq;
     using Flow.Core;
     using Flow.Core.WinSDKHelpers;
     using Microsoft.Win32;
     using Xunit;
+    using NamedStrings = Flow.Core.Localization.LocalizableStrings.NamedStrings;
 
     public class AppSyncTests
     {
@@ -30,6 +32,20 @@ namespace FollowerSkin.Tests
             int missing = -1;
             RegistryUtils.ReadInt32(RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "NeverWritten", ref missing);
             Assert.Equal(-1, missing);
+            RegistryUtils.ReadInt32(RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey + @"\NeverCreated", "ModeStatus", ref missing);
+            Assert.Equal(-1, missing);
+        }
+
+        [Fact]
+        public void TheTextsThatTheTemplatesCompareDiffer()
+        {
+            // CustomMenu tells its items apart by header, Tooltip its tooltips by header text
+            string[] menu = { NamedStrings.Movie, NamedStrings.Music, NamedStrings.Voice, NamedStrings.Game, NamedStrings.SA_OnlyMyVoice,
+                NamedStrings.MultiAngle, NamedStrings.SA_MultipleVoices, NamedStrings.VoiceRecog, NamedStrings.Bypass, NamedStrings.Flow_Equalizer };
+            string[] tooltip = { NamedStrings.SA_SpeakerNoiseCancellation, NamedStrings.SA_MicNoiseCancellation, NamedStrings.SA_ChangeSoundMode,
+                NamedStrings.Flow_FeedbackDetect, NamedStrings.Flow_Hide, NamedStrings.Flow_Detach, NamedStrings.Flow_Attach };
+            Assert.Equal(menu.Length, menu.Distinct().Count());
+            Assert.Equal(tooltip.Length, tooltip.Distinct().Count());
         }
     }
 }
