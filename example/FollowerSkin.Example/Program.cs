@@ -34,7 +34,11 @@ namespace FollowerSkin.Example
             {
                 grid.Children.Add(new OverlayButton { ButtonType = type });
             }
-            ExpandButton expandButton = new ExpandButton();
+            // the buttons take the skin's button size, as the host app gives them
+            SkinConverter converter = new SkinConverter();
+            double buttonWidth = (double)converter.Convert(null, typeof(double), "ButtonWidth", null);
+            double buttonHeight = (double)converter.Convert(null, typeof(double), "ButtonHeight", null);
+            ExpandButton expandButton = new ExpandButton { Width = buttonWidth, Height = buttonHeight };
             Grid.SetColumn(expandButton, 4);
             grid.Children.Add(expandButton);
 
@@ -45,7 +49,9 @@ namespace FollowerSkin.Example
             Button voipButton = new Button
             {
                 Template = voipTemplate,
-                Background = (Brush)new SkinConverter().Convert(null, typeof(Brush), "ButtonBackground", null),
+                Width = buttonWidth,
+                Height = buttonHeight,
+                Background = (Brush)converter.Convert(null, typeof(Brush), "ButtonBackground", null),
                 ToolTip = new ToolTip { Content = new TextBlock { Text = NamedStrings.Flow_FeedbackDetect } }
             };
             Grid.SetColumn(voipButton, 5);
