@@ -274,7 +274,7 @@ namespace FollowerSkin.Templates
                 ((TextBlock)TooltipHeader.Content).Text == Flow.Core.Localization.LocalizableStrings.NamedStrings.Flow_Detach ||
                 ((TextBlock)TooltipHeader.Content).Text == Flow.Core.Localization.LocalizableStrings.NamedStrings.Flow_Attach) {
                 TooltipHeaderText.FontSize = 14;
-                TooltipHeaderText.Text = Flow.Core.Localization.LocalizableStrings.NamedStrings.Flow_Hide;
+                TooltipHeaderText.Text = ((TextBlock)TooltipHeader.Content).Text;
 
                 Border b = FindChild<Border>(sender as DependencyObject, "bdrDesc");
                 b.Height = 0;
