@@ -20,7 +20,7 @@ namespace FollowerSkin.Example
         {
             Application app = new Application();
             app.Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/FollowerSkin;component/FollowerSkin/Templates/CustomMenu.xaml", UriKind.Relative) });
-            app.Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/FollowerSkin;component/MahoApps-Metro/Templates/Styles/Tooltip.xaml", UriKind.Relative) });
+            app.Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/FollowerSkin;component/FollowerSkin/Templates/Tooltip.xaml", UriKind.Relative) });
 
             // the follower window: a border holding the branding image and the buttons
             Image image = new Image { Stretch = Stretch.None };

@@ -24,7 +24,7 @@ namespace FollowerSkin.Tests
             }
 
             foreach (string template in new[] { "followerskin/templates/custommenu.baml", "followerskin/templates/expandbutton.baml",
-                "followerskin/templates/overlaybutton.baml", "mahoapps-metro/templates/styles/tooltip.baml" })
+                "followerskin/templates/overlaybutton.baml", "followerskin/templates/tooltip.baml" })
             {
                 Assert.Contains(template, keys);
             }
