@@ -45,7 +45,7 @@ namespace FollowerSkin
 
 
 			// Animations
-			DoubleAnimation Danimation = new DoubleAnimation()
+			DoubleAnimation leftAnimation = new DoubleAnimation()
 			{
 				FillBehavior = FillBehavior.Stop,
 				From = beforeLeft,
@@ -54,9 +54,9 @@ namespace FollowerSkin
 			};
 
 			Storyboard sb = new Storyboard();
-			sb.Children.Add(Danimation);
-			Storyboard.SetTarget(Danimation, mainWindow);
-			Storyboard.SetTargetProperty(Danimation, new PropertyPath(Window.LeftProperty));
+			sb.Children.Add(leftAnimation);
+			Storyboard.SetTarget(leftAnimation, mainWindow);
+			Storyboard.SetTargetProperty(leftAnimation, new PropertyPath(Window.LeftProperty));
 
 			sb.Completed += delegate (object o, EventArgs e)
 			{
@@ -65,7 +65,7 @@ namespace FollowerSkin
 
 			sb.Begin();
 
-			DoubleAnimation Wanimation = new DoubleAnimation()
+			DoubleAnimation widthAnimation = new DoubleAnimation()
 			{
 				From = Convert.ToInt32(SkinSettings.IntAppWidthMax),
 				To = Convert.ToInt32(SkinSettings.IntAppWidthMin),
@@ -73,9 +73,9 @@ namespace FollowerSkin
 			};
 
 			Storyboard sb2 = new Storyboard();
-			sb2.Children.Add(Wanimation);
-			Storyboard.SetTarget(Wanimation, mainWindow);
-			Storyboard.SetTargetProperty(Wanimation, new PropertyPath(Window.WidthProperty));
+			sb2.Children.Add(widthAnimation);
+			Storyboard.SetTarget(widthAnimation, mainWindow);
+			Storyboard.SetTargetProperty(widthAnimation, new PropertyPath(Window.WidthProperty));
 
             sb2.Completed += delegate (object sender, EventArgs e)
             {
@@ -108,14 +108,14 @@ namespace FollowerSkin
 		{
 			if (mainWindow.Width != Convert.ToInt32(SkinSettings.IntAppWidthMax))
 			{
-				LinearGradientBrush lGrediant = new LinearGradientBrush();
-				lGrediant.StartPoint = new Point(0.0f, 0.0f);
-				lGrediant.EndPoint = new Point(1, 1);
+				LinearGradientBrush gradient = new LinearGradientBrush();
+				gradient.StartPoint = new Point(0.0f, 0.0f);
+				gradient.EndPoint = new Point(1, 1);
 				Color color1 = AppType == GlobalDefinitions.AppTypes.RecordingManager ? (Color)System.Windows.Media.ColorConverter.ConvertFromString(SkinSettings.ColorMainWinGradiantPlayerStart) : (Color)System.Windows.Media.ColorConverter.ConvertFromString(SkinSettings.ColorMainWinGradiantVoIPStart);
 				Color color2 = AppType == GlobalDefinitions.AppTypes.RecordingManager ? (Color)System.Windows.Media.ColorConverter.ConvertFromString(SkinSettings.ColorMainWinGradiantPlayerEnd) : (Color)System.Windows.Media.ColorConverter.ConvertFromString(SkinSettings.ColorMainWinGradiantVoIPEnd);
-				lGrediant.GradientStops.Add(new GradientStop(color1, 1.0f));
-				lGrediant.GradientStops.Add(new GradientStop(color2, 0.1f));
-				bdr.Background = lGrediant;
+				gradient.GradientStops.Add(new GradientStop(color1, 1.0f));
+				gradient.GradientStops.Add(new GradientStop(color2, 0.1f));
+				bdr.Background = gradient;
 
 				img.Source = new BitmapImage(new Uri(@"/FollowerSkin;component/Resources/Branding1.png", UriKind.Relative));
 				mainWindow.Height = Convert.ToInt32(SkinSettings.IntAppHeightMax) + 1;
@@ -130,7 +130,7 @@ namespace FollowerSkin
 				double afterLeft = beforeLeft - (Convert.ToInt32(SkinSettings.IntAppWidthMax) - Convert.ToInt32(SkinSettings.IntAppWidthMin)) / 2;
 
 				// Animations
-				DoubleAnimation Danimation = new DoubleAnimation()
+				DoubleAnimation leftAnimation = new DoubleAnimation()
 				{
 					FillBehavior = FillBehavior.Stop,
 					From = beforeLeft,
@@ -139,9 +139,9 @@ namespace FollowerSkin
 				};
 
 				Storyboard sb = new Storyboard();
-				sb.Children.Add(Danimation);
-				Storyboard.SetTarget(Danimation, mainWindow);
-				Storyboard.SetTargetProperty(Danimation, new PropertyPath(Window.LeftProperty));
+				sb.Children.Add(leftAnimation);
+				Storyboard.SetTarget(leftAnimation, mainWindow);
+				Storyboard.SetTargetProperty(leftAnimation, new PropertyPath(Window.LeftProperty));
 
 				sb.Completed += delegate (object o, EventArgs e)
 				{
@@ -152,7 +152,7 @@ namespace FollowerSkin
                 
 				int newWidth = isRecordingApp == true ? Convert.ToInt32(SkinSettings.IntAppWidthMax) - 40: Convert.ToInt32(SkinSettings.IntAppWidthMax);
 
-				DoubleAnimation Wanimation = new DoubleAnimation()
+				DoubleAnimation widthAnimation = new DoubleAnimation()
 				{
 					From = Convert.ToInt32(SkinSettings.IntAppWidthMin),
 					To = newWidth,
@@ -160,9 +160,9 @@ namespace FollowerSkin
 				};
 
 				Storyboard sb2 = new Storyboard();
-				sb2.Children.Add(Wanimation);
-				Storyboard.SetTarget(Wanimation, mainWindow);
-				Storyboard.SetTargetProperty(Wanimation, new PropertyPath(Window.WidthProperty));
+				sb2.Children.Add(widthAnimation);
+				Storyboard.SetTarget(widthAnimation, mainWindow);
+				Storyboard.SetTargetProperty(widthAnimation, new PropertyPath(Window.WidthProperty));
 
 				sb2.Completed += delegate (object sender, EventArgs e)
 				{
@@ -180,7 +180,7 @@ namespace FollowerSkin
 		
 		public void VoIPNoiseEvent(bool signalled, Control btn)
 		{
-			DoubleAnimation Wanimation = new DoubleAnimation()
+			DoubleAnimation widthAnimation = new DoubleAnimation()
 			{
 				From = Convert.ToInt32(SkinSettings.IntAppWidthMax) + (signalled == true ? 0 : 40),
 				To = Convert.ToInt32(SkinSettings.IntAppWidthMax) + (signalled == true ? 40 : 0),
@@ -188,9 +188,9 @@ namespace FollowerSkin
 			};
 
 			Storyboard sb2 = new Storyboard();
-			sb2.Children.Add(Wanimation);
-			Storyboard.SetTarget(Wanimation, mainWindow);
-			Storyboard.SetTargetProperty(Wanimation, new PropertyPath(Window.WidthProperty));
+			sb2.Children.Add(widthAnimation);
+			Storyboard.SetTarget(widthAnimation, mainWindow);
+			Storyboard.SetTargetProperty(widthAnimation, new PropertyPath(Window.WidthProperty));
 
 			sb2.Completed += delegate (object sender, EventArgs e)
 			{

@@ -77,8 +77,8 @@ namespace FollowerSkin.Templates
             	TooltipText.Inlines.Add(conf);
             	TooltipText.Inlines.Add(LocalizableStrings.NamedStrings.Flow_SSPConf + "\n");
             	
-            	Run initkeep = new Run("\n" + LocalizableStrings.NamedStrings.Flow_CurrentSetting + ":  ") { FontWeight = FontWeights.Bold, Foreground = Brushes.White };
-                TooltipText.Inlines.Add(initkeep);
+            	Run currentsetting = new Run("\n" + LocalizableStrings.NamedStrings.Flow_CurrentSetting + ":  ") { FontWeight = FontWeights.Bold, Foreground = Brushes.White };
+                TooltipText.Inlines.Add(currentsetting);
                 Run modestatus = new Run(modeStatus) { FontWeight = FontWeights.Bold, FontSize = 16, Foreground = Brushes.Yellow };
                 TooltipText.Inlines.Add(modestatus);
             } else if (((TextBlock)TooltipHeader.Content).Text == LocalizableStrings.NamedStrings.SA_ChangeSoundMode) {
@@ -120,8 +120,8 @@ namespace FollowerSkin.Templates
             	TooltipText.Inlines.Add(game);
             	TooltipText.Inlines.Add(LocalizableStrings.NamedStrings.Flow_ModeGameDesc + "\n");
             	
-            	Run initkeep = new Run("\n" + LocalizableStrings.NamedStrings.Flow_CurrentSetting + ":  ") { FontWeight = FontWeights.Bold, Foreground = Brushes.White };
-                TooltipText.Inlines.Add(initkeep);
+            	Run currentsetting = new Run("\n" + LocalizableStrings.NamedStrings.Flow_CurrentSetting + ":  ") { FontWeight = FontWeights.Bold, Foreground = Brushes.White };
+                TooltipText.Inlines.Add(currentsetting);
                 Run modestatus = new Run(modeStatus) { FontWeight = FontWeights.Bold, FontSize = 16, Foreground = Brushes.Yellow };
                 TooltipText.Inlines.Add(modestatus);
             } else if (((TextBlock)TooltipHeader.Content).Text == "MENU-IBNRON")	{
