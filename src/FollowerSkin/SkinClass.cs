@@ -247,7 +247,7 @@ namespace FollowerSkin
 										{
 											castToolTip.IsOpen = false;
 										}
-										timer.Change(-1, -1);
+										timer.Change(Timeout.Infinite, Timeout.Infinite);
 									}
 
 									if (counter < 11)

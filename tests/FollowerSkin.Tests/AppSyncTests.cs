@@ -17,16 +17,16 @@ namespace FollowerSkin.Tests
                 (int)GlobalDefinitions.OutputModeValues.Music | (int)GlobalDefinitions.OutputModeValues.UserSet);
             int current = -1;
             RegistryUtils.ReadInt32(RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "ModeStatus", ref current);
-            current &= unchecked((int)0xbfffffff);
+            current &= ~(int)GlobalDefinitions.OutputModeValues.UserSet;
             Assert.Equal(GlobalDefinitions.OutputModeValues.Music, (GlobalDefinitions.OutputModeValues)current);
             Assert.Equal(GlobalDefinitions.OutputModeValues.SOUND_MUSIC, (GlobalDefinitions.OutputModeValues)current);
 
-            // the menu's "this call" IBNR option reads as ON by the tooltip's bit-0 test
+            // the menu's "this call" IBNR option reads as ON by the tooltip's TempEnable test
             RegistryUtils.WriteInt32(RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "IbnrStatus",
                 (int)GlobalDefinitions.IbnrValues.TempEnable | (int)GlobalDefinitions.IbnrValues.PerTelephonyCall | (int)GlobalDefinitions.IbnrValues.UserSet);
             int ibnr = -1;
             RegistryUtils.ReadInt32(RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "IbnrStatus", ref ibnr);
-            Assert.Equal(1, (ibnr & ~(1 << 30)) & 1);
+            Assert.Equal((int)GlobalDefinitions.IbnrValues.TempEnable, (ibnr & ~(int)GlobalDefinitions.IbnrValues.UserSet) & (int)GlobalDefinitions.IbnrValues.TempEnable);
 
             // a value never written leaves the caller's -1
             int missing = -1;

@@ -30,7 +30,7 @@ namespace FollowerSkin.Templates
             // get the current audio mode
             int current = -1;
             RegistryUtils.ReadInt32(RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "ModeStatus", ref current);
-            current &= unchecked((int)0xbfffffff); // clear user-set bit
+            current &= ~(int)GlobalDefinitions.OutputModeValues.UserSet; // clear user-set bit
 
             // setup the enable/activation of the context menu items
             // audio mode context menu
@@ -54,7 +54,7 @@ namespace FollowerSkin.Templates
             // get the current ssp mode
             int currentssp = -1;
             RegistryUtils.ReadInt32(RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "SspStatus", ref currentssp);
-            currentssp &= unchecked((int)0xbfffffff); // clear user-set bit
+            currentssp &= ~(int)GlobalDefinitions.SspValues.UserSet; // clear user-set bit
 
             // ssp menu
             if ((string)presenter.Content == NamedStrings.SA_OnlyMyVoice)

@@ -40,7 +40,7 @@ namespace FollowerSkin.Templates
             // get the current audio mode and remove user-set bit
             int current = -1;
             RegistryUtils.ReadInt32(RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "ModeStatus", ref current);
-            current &= unchecked((int)0xbfffffff);
+            current &= ~(int)GlobalDefinitions.OutputModeValues.UserSet;
 
             switch ((GlobalDefinitions.OutputModeValues)current)
             {
@@ -94,7 +94,7 @@ namespace FollowerSkin.Templates
             // get the current ssp mode and remove user-set bit
             int current = -1;
             RegistryUtils.ReadInt32(RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "SspStatus", ref current);
-            current &= unchecked((int)0xbfffffff);
+            current &= ~(int)GlobalDefinitions.SspValues.UserSet;
 
             switch ((GlobalDefinitions.SspValues)current)
             {
@@ -172,7 +172,7 @@ namespace FollowerSkin.Templates
             // get the current ibnr state and remove user-set bit
             int current = -1;
             RegistryUtils.ReadInt32(RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "IbnrStatus", ref current);
-            current &= unchecked((int)0xbfffffff);
+            current &= ~(int)GlobalDefinitions.IbnrValues.UserSet;
 
             button.Image = (current & (int)GlobalDefinitions.IbnrValues.TempEnable) == (int)GlobalDefinitions.IbnrValues.TempEnable ?
                 new BitmapImage(new Uri("pack://application:,,,/FollowerSkin;component/Resources/IBNR-ON.png", UriKind.RelativeOrAbsolute)) :

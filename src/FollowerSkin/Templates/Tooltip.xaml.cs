@@ -25,12 +25,12 @@ namespace FollowerSkin.Templates
             	TooltipHeaderText.Text = LocalizableStrings.NamedStrings.SA_SpeakerNoiseCancellation;
             	int outputStatus = -1;
             	RegistryUtils.ReadInt32(Microsoft.Win32.RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "IbnrStatus", ref outputStatus);        				
-            	outputStatus = outputStatus & ~(1 << 30);
+            	outputStatus = outputStatus & ~(int)GlobalDefinitions.IbnrValues.UserSet;
             	TooltipText.Inlines.Add(LocalizableStrings.NamedStrings.Flow_HowlingDesc);
             	Run ibnrmodestatus = new Run("\n" + LocalizableStrings.NamedStrings.Flow_CurrentSetting + ":  ") { FontWeight = FontWeights.Bold, Foreground = Brushes.White };
                 TooltipText.Inlines.Add(ibnrmodestatus);
                 String IbnrModeStatus = string.Empty;
-            	if ((outputStatus & 1) == 1) {
+            	if ((outputStatus & (int)GlobalDefinitions.IbnrValues.TempEnable) == (int)GlobalDefinitions.IbnrValues.TempEnable) {
             		TooltipImage.Source = new BitmapImage(new Uri("/FollowerSkin;component/Resources/IBNR-ON.png", UriKind.Relative));
             		IbnrModeStatus = LocalizableStrings.NamedStrings.Flow_ON;	
             	} else {
@@ -44,7 +44,7 @@ namespace FollowerSkin.Templates
             	TooltipHeaderText.Text = LocalizableStrings.NamedStrings.SA_MicNoiseCancellation;
             	int outputStatus = -1;
             	RegistryUtils.ReadInt32(Microsoft.Win32.RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "SspStatus", ref outputStatus);        				
-            	outputStatus = outputStatus & ~(1 << 30);
+            	outputStatus = outputStatus & ~(int)GlobalDefinitions.SspValues.UserSet;
             	string modeStatus = string.Empty;
             	switch((GlobalDefinitions.SspValues)outputStatus) {
             		case GlobalDefinitions.SspValues.SSP_VOICES:
@@ -85,7 +85,7 @@ namespace FollowerSkin.Templates
             	TooltipHeaderText.Text = LocalizableStrings.NamedStrings.SA_ChangeSoundMode;
             	int outputStatus = -1;
             	RegistryUtils.ReadInt32(Microsoft.Win32.RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "ModeStatus", ref outputStatus);        				
-            	outputStatus = outputStatus & ~(1 << 30);
+            	outputStatus = outputStatus & ~(int)GlobalDefinitions.OutputModeValues.UserSet;
             	string modeStatus = string.Empty;
             	switch((GlobalDefinitions.OutputModeValues)outputStatus) {
             		case GlobalDefinitions.OutputModeValues.SOUND_MUSIC:
