@@ -236,7 +236,6 @@ namespace FollowerSkin
 
 		void OnCallBack(object state)
 		{
-#pragma warning disable CS0618
 			Application.Current.Dispatcher.Invoke(DispatcherPriority.Send,
 								new Action(() =>
 								{
@@ -255,7 +254,6 @@ namespace FollowerSkin
 										voipButton.Background = voipButton.Background == System.Windows.Media.Brushes.Red ? System.Windows.Media.Brushes.Black : System.Windows.Media.Brushes.Red;
                                     }
 								}));
-#pragma warning restore CS0618
 		}
 
 		T FindChild<T>(DependencyObject depObj, string childName) where T : DependencyObject

@@ -28,8 +28,8 @@ namespace FollowerSkin.Converters
             if ((string)parameter == "ButtonBorder") return new SolidColorBrush((Color)ColorConverter.ConvertFromString(SkinSettings.ColorButtonBorder));
             if ((string)parameter == "ButtonHeight") return System.Convert.ToDouble(SkinSettings.IntButtonHeight);
             if ((string)parameter == "ButtonWidth") return System.Convert.ToDouble(SkinSettings.IntButtonWidth);
-            if ((string)parameter == "GradientStart") return SkinClass.AppType == GlobalDefinitions.AppTypes.VoIP ? new SolidColorBrush((Color)ColorConverter.ConvertFromString(SkinSettings.ColorMainWinGradiantVoIPStart)).Color : new SolidColorBrush((Color)ColorConverter.ConvertFromString(SkinSettings.ColorMainWinGradiantPlayerStart)).Color;
-            if ((string)parameter == "GradientEnd") return SkinClass.AppType == GlobalDefinitions.AppTypes.VoIP ? new SolidColorBrush((Color)ColorConverter.ConvertFromString(SkinSettings.ColorMainWinGradiantVoIPEnd)).Color : new SolidColorBrush((Color)ColorConverter.ConvertFromString(SkinSettings.ColorMainWinGradiantPlayerEnd)).Color;
+            if ((string)parameter == "GradientStart") return SkinClass.AppType == GlobalDefinitions.AppTypes.VoIP ? (Color)ColorConverter.ConvertFromString(SkinSettings.ColorMainWinGradiantVoIPStart) : (Color)ColorConverter.ConvertFromString(SkinSettings.ColorMainWinGradiantPlayerStart);
+            if ((string)parameter == "GradientEnd") return SkinClass.AppType == GlobalDefinitions.AppTypes.VoIP ? (Color)ColorConverter.ConvertFromString(SkinSettings.ColorMainWinGradiantVoIPEnd) : (Color)ColorConverter.ConvertFromString(SkinSettings.ColorMainWinGradiantPlayerEnd);
             else
                 return null;
         }
